@@ -106,6 +106,7 @@ public static class Engine
     public static string label;
     public static bool quit;
     internal static readonly List<GameObject> objects = new List<GameObject>();
+    static readonly List<(GameObject, GameObject)> contacts = new List<(GameObject, GameObject)>();
 
     static List<Component> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
 
@@ -130,6 +131,12 @@ public static class Engine
         }
         Broadcast("FixedUpdate");
         Live().OfType<Rigidbody2D>().ToList().ForEach(body => body.Step());
+        foreach (var (a, b) in contacts)
+        {
+            Collide(a, b);
+            Collide(b, a);
+        }
+        contacts.Clear();
         Broadcast("Update");
         label = null;
         Broadcast("OnGUI");
@@ -137,11 +144,10 @@ public static class Engine
     }
 
     /// <summary>
-    /// Reports a contact between two objects to the components of both.
+    /// Reports a contact between two objects to the components of both, in the next physics step.
     /// </summary>
-    public static void Contact(GameObject a, GameObject b)
-    {
-        a.components.ToList().ForEach(c => Send(c, "OnCollisionEnter2D", new Collision2D(b)));
-        b.components.ToList().ForEach(c => Send(c, "OnCollisionEnter2D", new Collision2D(a)));
-    }
+    public static void Contact(GameObject a, GameObject b) => contacts.Add((a, b));
+
+    static void Collide(GameObject gameObject, GameObject other) =>
+        gameObject.components.ToList().ForEach(c => Send(c, "OnCollisionEnter2D", new Collision2D(other)));
 }
