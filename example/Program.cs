@@ -39,11 +39,16 @@ public static class Program
         gameManager.gameOverUI = gameOverUI;
 
         spawnPoint = new GameObject("SpawnPoint").transform;
-        spawnPoint.position = new Vector3(-5f, 1f, 0f);
+        spawnPoint.position = new Vector3(-5f, 0.5f, 0f);
+
+        var ground = new GameObject("Ground") { layer = 8 };
+        ground.transform.position = new Vector3(0f, -0.5f, 0f);
+        ground.AddComponent<BoxCollider2D>().size = new Vector2(200f, 1f);
 
         player = new GameObject("Player") { tag = "Player" };
         player.transform.position = spawnPoint.position;
         player.AddComponent<Rigidbody2D>();
+        player.AddComponent<BoxCollider2D>();
         player.AddComponent<Animator>();
         var controller = player.AddComponent<PlayerController>();
         attackArea = new GameObject("AttackArea");
@@ -52,6 +57,7 @@ public static class Program
         attackArea.transform.SetParent(player.transform);
         var groundCheck = new GameObject("GroundCheck").transform;
         groundCheck.SetParent(player.transform);
+        groundCheck.localPosition = new Vector3(0f, -0.5f, 0f);
         SetField(controller, "groundCheck", groundCheck);
         SetField(controller, "groundLayer", (LayerMask)(1 << 8)); // the "Ground" layer
 

@@ -228,10 +228,8 @@ public class PlayerController : MonoBehaviour
     }
     bool IsGrounded()
     {
-        // The overlap result is discarded; the method always reports grounded.
-        Physics2D.OverlapCircle(groundCheck.position, 1f, groundLayer);
-        _isGrounded = true;
-        return true;
+        _isGrounded = Physics2D.OverlapCircle(groundCheck.position, 1f, groundLayer) != null;
+        return _isGrounded;
     }
 
     private void FlipPlayer()

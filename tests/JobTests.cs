@@ -59,9 +59,15 @@ public class JobTests
         }
         Assert.True(Body.velocity.y < rising);
         Assert.InRange(frames, 49, 51);
-        Assert.Equal(("Player_fall", true, 1f), (State, Controller._isGrounded, Body.drag));
-        Type("");
-        Assert.Equal("Player_idle", State);
+        Type("W");
+        Assert.Equal(("Player_fall", false, 2f), (State, Controller._isGrounded, Body.drag));
+        Assert.True(Body.velocity.y < 0f);
+        while (!Controller._isGrounded)
+        {
+            Type("");
+        }
+        Type("50");
+        Assert.Equal(("Player_idle", 0.5f), (State, Program.player.transform.position.y));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine, not Unity itself: objects, components, the messages Unity sends
-// them by name and the frame loop that a host drives. It leaves out rendering, scene files,
-// prefabs, coroutines, enabled flags, script execution order and deferred destruction.
+// them by name and the frame loop that a host drives. A child's position is an offset from its
+// parent's, neither scaled nor rotated. It leaves out rendering, scene files, prefabs, coroutines,
+// enabled flags, script execution order and deferred destruction.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,15 +47,23 @@ public class MonoBehaviour : Component
 
 public class Transform : Component
 {
-    public Vector3 position;
+    public Vector3 localPosition;
     public Vector3 localScale = new Vector3(1f, 1f, 1f);
     readonly List<Transform> children = new List<Transform>();
     public Transform parent { get; private set; }
 
+    public Vector3 position
+    {
+        get => parent == null ? localPosition : parent.position + localPosition;
+        set => localPosition = parent == null ? value : value - parent.position;
+    }
+
     public void SetParent(Transform parent)
     {
+        var world = position;
         this.parent = parent;
         parent.children.Add(this);
+        position = world;
     }
 
     public Transform GetChild(int index) => children[index];
@@ -63,6 +72,7 @@ public class Transform : Component
 public class GameObject : Object
 {
     public string tag = "Untagged";
+    public int layer;
     bool active = true;
     internal readonly List<Component> components = new List<Component>();
     public Transform transform { get; }
@@ -108,7 +118,7 @@ public static class Engine
     internal static readonly List<GameObject> objects = new List<GameObject>();
     static readonly List<(GameObject, GameObject)> contacts = new List<(GameObject, GameObject)>();
 
-    static List<Component> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
+    internal static List<Component> Live() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList();
 
     static void Broadcast(string message) => Live().ForEach(c => Send(c, message));
 

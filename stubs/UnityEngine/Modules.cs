@@ -1,10 +1,11 @@
-// Stand-in for the Unity engine, not Unity itself: vectors, a 2D body with force and drag but no
-// gravity, mass or colliders, an animator whose every clip lasts one second, keys that the host
-// holds, a clock of 0.02 s a frame, a GUI label, the cursor, Application.Quit and Debug.Log.
-// Nothing is drawn, and there are no mouse, axes other than Horizontal, or physics queries that
-// find anything.
+// Stand-in for the Unity engine, not Unity itself: vectors, a 2D body of mass 1 with force, drag
+// and gravity that lands on the top of a box collider without a body, circle queries for boxes,
+// an animator whose every clip lasts one second, keys that the host holds, a clock of 0.02 s a
+// frame, a GUI label, the cursor, Application.Quit and Debug.Log. Nothing is drawn, and there are
+// no other shapes or collisions, no mouse and no axes other than Horizontal.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine;
 
@@ -26,6 +27,9 @@ public struct Vector3
     public float x, y, z;
 
     public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
+
+    public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+    public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 }
 
 public struct Rect
@@ -61,18 +65,42 @@ public class Rigidbody2D : Component
 {
     public Vector2 velocity;
     public float drag;
+    public float gravityScale = 1f;
 
     public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
 
     internal void Step()
     {
+        velocity.y -= 9.81f * gravityScale * Time.fixedDeltaTime;
         velocity *= 1f - drag * Time.fixedDeltaTime;
         transform.position = (Vector2)transform.position + velocity * Time.fixedDeltaTime;
+        var box = GetComponent<BoxCollider2D>();
+        if (box == null || velocity.y > 0f)
+            return;
+        var feet = new Vector2(transform.position.x, transform.position.y - box.size.y / 2);
+        var ground = Engine.Live().OfType<BoxCollider2D>().FirstOrDefault(c => c.GetComponent<Rigidbody2D>() == null && c.Near(feet, 0f));
+        if (ground != null)
+        {
+            transform.position = new Vector2(transform.position.x, ground.transform.position.y + (ground.size.y + box.size.y) / 2);
+            velocity.y = 0f;
+        }
     }
 }
 
 public class Collider2D : Component
 {
+}
+
+public class BoxCollider2D : Collider2D
+{
+    public Vector2 size = new Vector2(1f, 1f);
+
+    internal bool Near(Vector2 point, float radius)
+    {
+        var dx = Math.Max(Math.Abs(point.x - transform.position.x) - size.x / 2, 0f);
+        var dy = Math.Max(Math.Abs(point.y - transform.position.y) - size.y / 2, 0f);
+        return dx * dx + dy * dy <= radius * radius;
+    }
 }
 
 public class Collision2D
@@ -84,8 +112,8 @@ public class Collision2D
 
 public static class Physics2D
 {
-    // There are no colliders in the stand-in, so no circle overlaps one.
-    public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) => null;
+    public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) =>
+        Engine.Live().OfType<BoxCollider2D>().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.Near(point, radius));
 }
 
 public class Animator : Component
