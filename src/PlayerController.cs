@@ -156,9 +156,6 @@ public class PlayerController : MonoBehaviour
 
                 if (_isGrounded && _isPunching && !_isSliding)
                 {
-                    // Punch is cleared here before its animation plays, so the timer in Update
-                    // does not end a moving punch.
-                    _isPunching = false;
                     attackArea.SetActive(_isPunching);
 
                     ChangeAnimationState(PLAYER_PUNCH);

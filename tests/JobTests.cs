@@ -89,6 +89,8 @@ public class JobTests
         Assert.True(Program.attackArea.activeSelf);
         Type("");
         Assert.False(Program.attackArea.activeSelf);
+        Type("D F", "D");
+        Assert.Equal(("Player_punch", true), (State, Program.attackArea.activeSelf));
     }
 
     [Fact]
