@@ -234,8 +234,8 @@ public class PlayerController : MonoBehaviour
         _isFlipped = !_isFlipped;
 
         // Multiplying by -1 on x mirrors the sprite and keeps any existing scale magnitude.
-        Vector2 localScale = new Vector2(-1f, 1f);
-        transform.localScale *= localScale;
+        Vector3 localScale = new Vector3(-1f, 1f, 1f);
+        transform.localScale = Vector3.Scale(transform.localScale, localScale);
     }
 
     private void ChangeAnimationState(string newState)
