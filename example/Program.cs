@@ -59,7 +59,7 @@ public static class Program
         groundCheck.SetParent(player.transform);
         groundCheck.localPosition = new Vector3(0f, -0.5f, 0f);
         SetField(controller, "groundCheck", groundCheck);
-        SetField(controller, "groundLayer", (LayerMask)(1 << 8)); // the "Ground" layer
+        SetField(controller, "groundLayer", (LayerMask)(1 << ground.layer));
 
         var healthBar = new GameObject("HealthBar");
         slider = healthBar.AddComponent<Slider>();

@@ -62,12 +62,8 @@ public class JobTests
         Type("W");
         Assert.Equal(("Player_fall", false, 2f), (State, Controller._isGrounded, Body.drag));
         Assert.True(Body.velocity.y < 0f);
-        while (!Controller._isGrounded)
-        {
-            Type("");
-        }
-        Type("50");
-        Assert.Equal(("Player_idle", 0.5f), (State, Program.player.transform.position.y));
+        Type("60");
+        Assert.Equal(("Player_idle", true, 0.5f), (State, Controller._isGrounded, Program.player.transform.position.y));
     }
 
     [Fact]
