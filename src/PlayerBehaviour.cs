@@ -4,11 +4,11 @@ using UnityEngine.SceneManagement;
 public class PlayerBehaviour : MonoBehaviour
 {
     //take damage and heal are applied at here
-    public UnitHealth playerHealth = new UnitHealth(100,100);
     /// <summary>
     /// This field is shadowed: all reads and writes go through
     /// GameManager.gameManager.playerHealth.
     /// </summary>
+    public UnitHealth playerHealth = new UnitHealth(100,100);
     [SerializeField] private Healthbar _healthBar;
     public GameManager  gameManager;
     public GameObject player;
