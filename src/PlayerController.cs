@@ -113,7 +113,7 @@ public class PlayerController : MonoBehaviour
                 {
                     timer = 0f;
                     _isPunching = false;
-                    attackArea.gameObject.SetActive(_isPunching);
+                    attackArea.SetActive(_isPunching);
                 }
             }
         }
